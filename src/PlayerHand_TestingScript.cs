@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Declares no fields or methods, so attaching it adds no behaviour.
+/// </summary>
+public class PlayerHand_TestingScript : MonoBehaviour
+{
+   
+}
