@@ -50,7 +50,7 @@ namespace Steamworks
 
         public static Task<Lobby?> CreateLobbyAsync(int maxMembers = 100)
         {
-            var lobby = Steam.Create(new Friend(SteamClient.SteamId));
+            var lobby = Steam.Create(Steam.Me);
             Steam.Raise(lobby, () => OnLobbyEntered?.Invoke(lobby));
             return Task.FromResult<Lobby?>(lobby);
         }
@@ -69,7 +69,7 @@ namespace Steamworks
 
         public static void JoinYourLobby(string name)
         {
-            var lobby = Steam.Lobbies().LastOrDefault(l => l.Members.Contains(new Friend(SteamClient.SteamId)));
+            var lobby = Steam.Lobbies().LastOrDefault(Steam.HasMe);
             lobby.Add(Steam.User(name));
         }
 
@@ -112,12 +112,14 @@ namespace Steamworks
             return new Lobby(lastId);
         }
 
+        internal static Friend Me => new Friend(SteamClient.SteamId);
+        internal static bool HasMe(Lobby lobby) => lobby.Members.Contains(Me);
         internal static IEnumerable<Lobby> Lobbies() => lobbies.Keys.Select(id => new Lobby(id)).ToList();
 
         /// <summary>Callbacks reach the local user on the next frame, and only from a lobby they are in.</summary>
         internal static void Raise(Lobby lobby, Action callback)
         {
-            if (lobby.Members.Contains(new Friend(SteamClient.SteamId))) Engine.Later(callback);
+            if (HasMe(lobby)) Engine.Later(callback);
         }
 
         internal static void Reset()
@@ -149,7 +151,7 @@ namespace Steamworks.Data
         public void Join()
         {
             var lobby = this;
-            Add(new Friend(SteamClient.SteamId));
+            Add(Steam.Me);
             Steam.Raise(this, () => SteamMatchmaking.OnLobbyEntered?.Invoke(lobby));
         }
 
@@ -158,13 +160,13 @@ namespace Steamworks.Data
             var lobby = this;
             if (Members.Contains(member) || !State.Joinable) return;
             State.Members.Add(member);
-            if (member.Id.Value != SteamClient.SteamId.Value)
+            if (!member.Equals(Steam.Me))
                 Steam.Raise(this, () => SteamMatchmaking.OnLobbyMemberJoined?.Invoke(lobby, member));
         }
 
         public void Leave()
         {
-            State.Members.Remove(new Friend(SteamClient.SteamId));
+            State.Members.Remove(Steam.Me);
             if (State.Members.Count == 0) Steam.lobbies.Remove(Id);
         }
 
