@@ -2,7 +2,7 @@ using UnityEngine;
 using Unity.Netcode;
 
 [CreateAssetMenu(fileName = "Item-", menuName = "Items/Item", order = 1)]
-[Tooltip("A basic item that cant be stacked, use Stachable Item for that")]
+// A basic item that cant be stacked, use Stachable Item for that
 public class Item : ScriptableObject
 {
     [Header("Item Default Info")]

@@ -2,7 +2,7 @@ using UnityEngine;
 using Unity.Netcode;
 
 [CreateAssetMenu(fileName = "Product-", menuName = "Item Data/Product Data", order = 1)]
-[Tooltip("A basic item like an (Item) but you can stack this one")]
+// A basic item like an (Item) but you can stack this one
 public class Product : ScriptableObject
 {
     public Quality quality;

@@ -3,7 +3,7 @@ using UnityEngine;
 using Unity.Netcode;
 
 [CreateAssetMenu(fileName = "Stackable-", menuName = "Item Data/Stackable Data", order = 1)]
-[Tooltip("A basic item like an (Item) but you can stack this one")]
+// A basic item like an (Item) but you can stack this one
 public class Stackable : ScriptableObject
 {
     [Header("Stackable Options")]

@@ -287,9 +287,9 @@ namespace UnityEngine
     }
 
     public class CreateAssetMenuAttribute : Attribute { public string fileName, menuName; public int order; }
-    public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-    public class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
-    public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
+    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
+    [AttributeUsage(AttributeTargets.Field)] public class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
+    [AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
     public class SerializeField : Attribute { }
 
     public static class Random
