@@ -43,8 +43,10 @@ public class InteractBlock : NetworkBehaviour
                 InteractText.SetActive(true);
                 if (Input.GetKeyDown(KeyCode.F) && MainCanvas != null) 
                 {
-                    MainCanvas.GetComponent<InventoryManager>().PickUpItem(TheStoredItem);
-                    GameManager.GetComponent<GameManager>().DeleteNetworkObjectRpc(this.NetworkObjectId);
+                    if (MainCanvas.GetComponent<InventoryManager>().PickUpItem(TheStoredItem))
+                    {
+                        GameManager.GetComponent<GameManager>().DeleteNetworkObjectRpc(this.NetworkObjectId);
+                    }
                 }
             }
             else 

@@ -92,7 +92,7 @@ public class InventoryManager : NetworkBehaviour
         }
     }
 
-    public void PickUpItem(InventoryItem I) 
+    public bool PickUpItem(InventoryItem I) 
     {
         bool Success = false;
         for (int i = 0; i < SlotItems.Length; i++)
@@ -113,6 +113,7 @@ public class InventoryManager : NetworkBehaviour
             }
         }
         print("Was Able To Pickup: " + Success.ToString() + " ( " + I.GetName() + " | " + I.GetQuantity().ToString() + ")");
+        return Success;
     }
     // Update is called once per frame
     void Update()

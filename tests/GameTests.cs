@@ -100,6 +100,9 @@ public class GameTests
         Assert.Equal(("Seed", 1), (Canvas.SlotItems[2].GetName(), Canvas.SlotItems[2].GetQuantity()));
         Assert.False(drop);
         Assert.DoesNotContain(drop.NetworkObjectId, Net.SpawnManager.SpawnedObjects.Keys);
+        Scene.Find<GameManager>("GameManager").SpawnWorldDropItemRpc("WorldDropItem", "Fertilizer", Player.transform.position);
+        Scene.Run("frame", "key F");
+        Assert.Equal("Fertilizer", Spawned("WorldDropItem").GetComponent<InteractBlock>().TheStoredItem.GetName());
     }
 
     [Fact]
