@@ -89,7 +89,9 @@ public class GameTests
     [Fact]
     public void ADroppedItemShowsItsTextNearbyAndFPutsItBack()
     {
-        Scene.Open("testing host", "key Alpha3", "key X", "frame", "frame");
+        Scene.Open("testing host");
+        for (int i = 6; i < 9; i++) Canvas.SlotItems[i] = new InventoryItem("Hoverboard", 1);
+        Scene.Run("key Alpha3", "key X", "frame", "frame");
         var drop = Spawned("WorldDropItem");
         Assert.Equal("Press F To Pick Up ( Seed | 1X)", Scene.Text("InteractText"));
         Player.transform.position = new Vector3(10, 1, 0);
@@ -123,9 +125,9 @@ public class GameTests
         Canvas.SlotItems[1].Consume(1);
         Canvas.SlotItems[4].Consume(1);
         Canvas.PickUpItem(new InventoryItem("GrowingMedium", 2));
-        Canvas.PickUpItem(new InventoryItem("Hoverboard", 1));
+        Canvas.PickUpItem(new InventoryItem("Fertilizer", 1));
         Assert.Equal(3, Canvas.SlotItems[0].GetQuantity());
-        Assert.Equal("Hoverboard", Canvas.SlotItems[1].GetName());
+        Assert.Equal("Fertilizer", Canvas.SlotItems[1].GetName());
         Assert.Equal("", Canvas.SlotItems[4].GetName());
     }
 
