@@ -15,8 +15,11 @@ public class PlayerInHand : MonoBehaviour
     {
         InventoryObjects[index] = Instantiate(newObject, playerHandTransform);
 
-        // Recording it as current gives SetInHandObject an object to hide on its first call.
-        currentActiveObject = InventoryObjects[index];
+        // Recording it as current, while none is, gives SetInHandObject an object to hide on its first call.
+        if (currentActiveObject == null)
+        {
+            currentActiveObject = InventoryObjects[index];
+        }
 
         InventoryObjects[index].SetActive(false);
     }

@@ -148,6 +148,9 @@ public class GameTests
         Assert.Equal("Grow Pot", inventory.currentItem.itemName);
         Assert.NotNull(GameObject.Find("Grow Pot Model"));
         Assert.Null(GameObject.Find("Seed Model"));
+        Player.GetComponent<PlayerInHand>().SetInventoryObject(Engine.Prefab("Light Model"), 4, 0);
+        Scene.Run("key Alpha1");
+        Assert.Null(GameObject.Find("Grow Pot Model"));
     }
 
     [Fact]
