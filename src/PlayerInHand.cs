@@ -13,15 +13,23 @@ public class PlayerInHand : MonoBehaviour
     /// </summary>
     public void SetInventoryObject(GameObject newObject, int index, ulong clientID)
     {
+        GameObject oldObject = InventoryObjects[index];
         InventoryObjects[index] = Instantiate(newObject, playerHandTransform);
 
-        // Recording it as current, while none is, gives SetInHandObject an object to hide on its first call.
-        if (currentActiveObject == null)
+        // It becomes current while none is, which gives SetInHandObject an object to hide on its
+        // first call, and when it replaces the current one.
+        if (currentActiveObject == null || currentActiveObject == oldObject)
         {
             currentActiveObject = InventoryObjects[index];
         }
 
         InventoryObjects[index].SetActive(false);
+
+        // The object it replaces leaves the hand.
+        if (oldObject != null)
+        {
+            Destroy(oldObject);
+        }
     }
 
     /// <summary>
