@@ -25,10 +25,15 @@ public class PlayerToolUIRayCheck : MonoBehaviour
 
         if (Physics.Raycast(playerCamera.position, playerCamera.forward, out hit, rayDistance, toolLayerMask))
         {
-            // Sends only while the panel is hidden, so the info goes out once per look-at rather
-            // than every frame. The pot must also carry a ControlScript, or SetPlayer throws.
-            if(hit.collider.gameObject.GetComponent<BasicPotNetworked>() && ToolInfoUIManager.instance.isHiding)
+            // Sends only while the panel is hidden or shows another pot, so the info goes out once
+            // per look-at rather than every frame, and the pot looked at before is reset. The pot
+            // must also carry a ControlScript, or SetPlayer throws.
+            if(hit.collider.gameObject.GetComponent<BasicPotNetworked>() && (ToolInfoUIManager.instance.isHiding || lastInteracted != hit.collider.gameObject.GetComponent<ControlScript>()))
             {
+                if(lastInteracted != null)
+                {
+                    lastInteracted.Reset();
+                }
                 hit.collider.gameObject.GetComponent<BasicPotNetworked>().SendUIInfo();
                 lastInteracted = hit.collider.gameObject.GetComponent<ControlScript>();
                 lastInteracted.SetPlayer(player);

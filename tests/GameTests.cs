@@ -166,5 +166,13 @@ public class GameTests
         Scene.Run("look 0 20");
         Assert.Null(GameObject.Find("ToolInfoPanel"));
         Assert.Null(control.player);
+        Scene.Run("look 0 -20", "key B", "look 10 0", "click", "key B", "frame");
+        var next = Net.SpawnManager.SpawnedObjects.Values.Last(o => o.name == "GrowPot").GetComponent<ControlScript>();
+        Assert.NotEqual(control, next);
+        Assert.Null(control.player);
+        Assert.NotNull(next.player);
+        Scene.Run("look -10 0");
+        Assert.Equal(Player.GetComponent<InventoryManagerSyveren>(), control.player);
+        Assert.Null(next.player);
     }
 }
