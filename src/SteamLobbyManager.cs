@@ -120,7 +120,11 @@ public class SteamLobbyManager : NetworkBehaviour
 
     public void UpdateMembersList()
     {
-        SteamLobbyUIManager.instance.UpdateMemberList(currentLobby, currentLobby.Id.ToString(), currentLobby.Owner.Name);
+        // The lobby UI is gone once the game scene has loaded.
+        if (SteamLobbyUIManager.instance != null)
+        {
+            SteamLobbyUIManager.instance.UpdateMemberList(currentLobby, currentLobby.Id.ToString(), currentLobby.Owner.Name);
+        }
     }
 
     /// <summary>
