@@ -24,6 +24,7 @@ public class SteamLobbyUIManager : MonoBehaviour
         if(instance)
         {
             Destroy(this.gameObject);
+            return;
         }
 
         instance = this;
