@@ -129,6 +129,26 @@ public class GameManager : NetworkBehaviour
     {
         NManager = NetworkManagerGameObject.GetComponent<NetworkManager>();
         NetObject = GetComponent<NetworkObject>();
+        if (NManager != null)
+        {
+            NManager.OnClientConnectedCallback += OnClientConnected;
+        }
+    }
+    //The Server Sends The Dropped Items' Name & Quantity Again, So A Client That Joins Later Has Them Too
+    void OnClientConnected(ulong ClientID)
+    {
+        if (!NManager.IsServer)
+        {
+            return;
+        }
+        foreach (NetworkObject SpawnedObject in NManager.SpawnManager.SpawnedObjects.Values)
+        {
+            if (SpawnedObject.GetComponent<InteractBlock>() != null)
+            {
+                InventoryItem StoredItem = SpawnedObject.GetComponent<InteractBlock>().TheStoredItem;
+                UpdateInteractBlockRpc(SpawnedObject.NetworkObjectId, StoredItem.GetName(), StoredItem.GetQuantity());
+            }
+        }
     }
     //IP & Port Values Changed From Input
     public void OnValueChanged()
