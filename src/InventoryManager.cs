@@ -105,7 +105,7 @@ public class InventoryManager : NetworkBehaviour
                     Success = true;
                 }
             }
-            else if(SlotItems[i].GetName() == "" && !Success && System.Array.FindIndex(SlotItems, S => S.GetName() == I.GetName()) < 0) //Checks For Empty, When No Slot Holds Equal Items
+            else if(SlotItems[i].GetName() == "" && !Success && !System.Array.Exists(SlotItems, S => S.GetName() == I.GetName())) //Checks For Empty, When No Slot Holds Equal Items
             { 
                 SlotItems[i].SetName(I.GetName());
                 SlotItems[i].SetQuantity(I.GetQuantity());
