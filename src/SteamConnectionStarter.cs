@@ -27,7 +27,7 @@ public class SteamConnectionStarter : MonoBehaviour
             currentLobby = SteamLobbyManager.instance.currentLobby;
             // Clients connect to the lobby owner's Steam ID, so this must be set before
             // StartClient.
-            NetworkManager.Singleton.GetComponent<FacepunchTransport>().targetSteamId = (ulong)currentLobby.Owner.Id;
+            NetworkManager.Singleton.GetComponent<FacepunchTransport>().targetSteamId = currentLobby.Owner.Id;
         
 
             // The owner hosts; every other member joins as a client.
